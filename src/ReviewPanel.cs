@@ -30,7 +30,7 @@ public class ReviewPanel : MonoBehaviour
             UIManager._instance.Comment();
             UIManager._instance.isShow = 1;
             // Saved so the once-only rule still holds after a restart.
-            PlayerPrefs.SetInt("isShow", UIManager._instance.isShow);
+            PlayerPrefs.SetInt(PersonData.isShow, UIManager._instance.isShow);
         }
         gameObject.SetActive(false);
     }

@@ -533,7 +533,7 @@ public class UIManager : MonoBehaviour
     }
     public void OnBuy()
     {
-        PlayerPrefs.SetInt("isBuy", 1);
+        PlayerPrefs.SetInt(PersonData.isBuy, 1);
     }
     /// <summary>
     /// The argument is a 1-based index into stageconfig.stage.

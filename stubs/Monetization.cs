@@ -1,0 +1,36 @@
+// Stand-in for Unity Ads (UnityEngine.Monetization): no ad network and no video here. Showing an ad
+// reports how the viewer ended it: Finished, unless the start or a test set another result for the next one.
+namespace UnityEngine.Monetization
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowAdCallbacks
+    {
+        public System.Action<ShowResult> finishCallback;
+    }
+
+    public class PlacementContent
+    {
+        internal string placementId;
+    }
+
+    public class ShowAdPlacementContent : PlacementContent
+    {
+        public void Show(ShowAdCallbacks callbacks)
+        {
+            ShowResult result = Monetization.nextResult;
+            Monetization.nextResult = ShowResult.Finished;
+            System.Console.WriteLine($"[unity ads] {placementId}: {result}");
+            callbacks.finishCallback?.Invoke(result);
+        }
+    }
+
+    public static class Monetization
+    {
+        /// <summary>How the next video ends; it goes back to Finished once shown.</summary>
+        public static ShowResult nextResult = ShowResult.Finished;
+        public static bool isSupported => true;
+        public static void Initialize(string gameId, bool testMode) { }
+        public static PlacementContent GetPlacementContent(string placementId) => new ShowAdPlacementContent { placementId = placementId };
+    }
+}
