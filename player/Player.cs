@@ -55,7 +55,9 @@ public static class Player
             case "click":
                 Button button = Find(arg)?.GetComponent<Button>();
                 if (button == null || !button.enabled || !button.gameObject.activeInHierarchy) { Console.WriteLine("no button to press at " + arg); return; }
-                button.onClick.Invoke();
+                // As Unity's event system does, an exception in an On Click call is logged and play goes on.
+                try { button.onClick.Invoke(); }
+                catch (Exception e) { Debug.LogError($"{e.GetType().Name} in {arg}: {e.Message}"); }
                 Frame();
                 return;
             case "tap" when n.Length == 2:
