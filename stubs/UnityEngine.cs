@@ -353,7 +353,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
-        public static float time => Engine.now / 1000f;
     }
 
     public static class Debug
