@@ -293,16 +293,17 @@ namespace UnityEngine
             routines.RemoveAll(r => r.owner == b);
             Call(b, "OnDisable");
         }
+        static List<MonoBehaviour> Under(GameObject go) => Tree(go.transform).SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToList();
         internal static void Enable(GameObject go)
         {
-            foreach (MonoBehaviour b in Tree(go.transform).SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToList()) Wake(b);
+            foreach (MonoBehaviour b in Under(go)) Wake(b);
         }
         /// <summary>Runs OnEnable or OnDisable where an object's place in the active hierarchy changed.</summary>
         internal static void Changed(GameObject go, bool wasActive)
         {
             if (loading > 0 || wasActive == go.activeInHierarchy) return;
             if (!wasActive) { Enable(go); return; }
-            foreach (MonoBehaviour b in Tree(go.transform).SelectMany(t => t.gameObject.components.OfType<MonoBehaviour>()).ToList())
+            foreach (MonoBehaviour b in Under(go))
                 if (!b.gameObject.activeInHierarchy) Disable(b);
         }
 

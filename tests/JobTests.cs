@@ -204,7 +204,7 @@ public class JobTests : Play
         Assert.False(Shown("ConfigPanel"));
 
         Answer(200, 200);
-        Do("click NotPanel/CloseBtn", "click WrongPanel/bg/CloseBtn", $"tap 700 700");
+        Do("click NotPanel/CloseBtn", "click WrongPanel/bg/CloseBtn", "tap 700 700");
         Assert.True(Shown(Image + "/RedPoint"));
         Do("click GamePanel/UI/ConfigBtn", "click ConfigPanel/bg/IsConfigBG/ClickWayBtn");
         Assert.False(Shown(Image + "/RedPoint") || Shown(Image + "/AnswerBtn") || Shown("ConfigPanel"));
