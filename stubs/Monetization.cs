@@ -1,5 +1,6 @@
 // Stand-in for Unity Ads (UnityEngine.Monetization): no ad network and no video here. Showing an ad
-// reports how the viewer ended it: Finished, unless the start or a test set another result for the next one.
+// reports on the next frame how the viewer ended it: Finished, unless the start or a test set another
+// result for the next one.
 namespace UnityEngine.Monetization
 {
     public enum ShowResult { Failed, Skipped, Finished }
@@ -20,8 +21,11 @@ namespace UnityEngine.Monetization
         {
             ShowResult result = Monetization.nextResult;
             Monetization.nextResult = ShowResult.Finished;
-            System.Console.WriteLine($"[unity ads] {placementId}: {result}");
-            callbacks.finishCallback?.Invoke(result);
+            Engine.After(0, () =>
+            {
+                System.Console.WriteLine($"[unity ads] {placementId}: {result}");
+                callbacks.finishCallback?.Invoke(result);
+            });
         }
     }
 

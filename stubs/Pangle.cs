@@ -1,5 +1,6 @@
 // Stand-in for the Pangle ad SDK (ByteDance.Union): no ad network here. A load answers its listener
-// with an ad at once; a shown video runs its listener as a viewer who watches to the end would.
+// with an ad at once; a shown video runs its listener on the next frame, as a viewer who watches to the
+// end would.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -123,11 +124,14 @@ namespace ByteDance.Union
         public void SetDownloadListener(IAppDownloadListener listener) { }
         public void ShowRewardVideoAd()
         {
-            Console.WriteLine($"[pangle] reward video {slot.codeId}: watched to the end");
-            listener.OnAdShow();
-            listener.OnVideoComplete();
-            listener.OnRewardVerify(true, slot.rewardAmount, slot.rewardName);
-            listener.OnAdClose();
+            Engine.After(0, () =>
+            {
+                Console.WriteLine($"[pangle] reward video {slot.codeId}: watched to the end");
+                listener.OnAdShow();
+                listener.OnVideoComplete();
+                listener.OnRewardVerify(true, slot.rewardAmount, slot.rewardName);
+                listener.OnAdClose();
+            });
         }
     }
 
@@ -139,10 +143,13 @@ namespace ByteDance.Union
         public void SetDownloadListener(IAppDownloadListener listener) { }
         public void ShowFullScreenVideoAd()
         {
-            Console.WriteLine($"[pangle] full-screen video {slot.codeId}: watched to the end");
-            listener.OnAdShow();
-            listener.OnVideoComplete();
-            listener.OnAdClose();
+            Engine.After(0, () =>
+            {
+                Console.WriteLine($"[pangle] full-screen video {slot.codeId}: watched to the end");
+                listener.OnAdShow();
+                listener.OnVideoComplete();
+                listener.OnAdClose();
+            });
         }
     }
 }

@@ -215,16 +215,20 @@ namespace UnityEngine
         internal static string pendingScene;
         internal static readonly List<(MonoBehaviour target, string method, long at)> invokes = new List<(MonoBehaviour, string, long)>();
         static readonly List<(MonoBehaviour owner, IEnumerator routine, long at)> routines = new List<(MonoBehaviour, IEnumerator, long)>();
+        static readonly List<(Action action, long at)> later = new List<(Action, long)>();
         static readonly Dictionary<Type, int> order = new Dictionary<Type, int>();
 
         internal static long Ms(float seconds) => (long)Math.Round(seconds * 1000.0);
         public static void SetOrder(Type script, int value) => order[script] = value;
+        /// <summary>Runs an action on a later frame, after this many seconds at the least: how a device's answer arrives.</summary>
+        internal static void After(float seconds, Action action) => later.Add((action, now + Math.Max(1, Ms(seconds))));
 
         public static void Reset()
         {
             foreach (GameObject root in roots.ToList()) root.DestroyTree();
             invokes.Clear();
             routines.Clear();
+            later.Clear();
             now = 0;
             pendingScene = null;
             Input.Set(new Touch[0], KeyCode.None);
@@ -246,6 +250,11 @@ namespace UnityEngine
             now += ms;
             Time.deltaTime = ms / 1000f;
             Input.Set(touches ?? new Touch[0], key);
+            foreach (var l in later.Where(l => l.at <= now).ToList())
+            {
+                later.Remove(l);
+                Try("a device's answer", l.action);
+            }
             foreach (MonoBehaviour b in Behaviours())
                 if (b.onEnabled && !b.destroyed && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (MonoBehaviour b in Behaviours())

@@ -221,12 +221,15 @@ public class JobTests : Play
         Player.Start();
         OpenQuestion(1, 1, 1);
         Do("click GamePanel/UI/HintBtn", "click IsHintPanel/bg/IsHintBG/BuyBtn");
+        Assert.True(Shown("WaitPanel/Spinner"));
+        Assert.Equal(0, Count("[store]"));
+        Do("wait 1");
         Assert.Equal(1, Count("[store] remove_ads: not paid"));
         Assert.False(Shown("WaitPanel") || Shown("HintPanel"));
         Assert.Equal(0, UI.isBuy);
 
         Store.Approve("remove_ads");
-        Do("click IsHintPanel/bg/IsHintBG/BuyBtn");
+        Do("click IsHintPanel/bg/IsHintBG/BuyBtn", "wait 1");
         Assert.Equal(1, PlayerPrefs.GetInt(PersonData.isBuy));
         Assert.Equal("Look down low.", Text("HintPanel/bg/HintBg/ShowTextBG/HintText"));
     }

@@ -73,6 +73,20 @@ public class RuleTests : Play
     }
 
     [Fact]
+    public void AFinishedHintVideoLeavesTheNextSectionsHintLockedForItsAnswerVideo()
+    {
+        Player.Start();
+        OpenQuestion(1, 1, 1);
+        Do("click GamePanel/UI/HintBtn", "click IsHintPanel/bg/IsHintBG/SeeBtn", "click HintPanel/bg/HintBg/ShowTextBG/CloseBtn");
+        Solve();
+        Answer(200, 200);
+        Do("click NotPanel/CloseBtn", "click WrongPanel/bg/AnswerBtn");
+        Assert.Equal(2, UI.currentSection.sectionId);
+        Assert.True(Shown("SolvePanel"));
+        Assert.False(UI.currentSection.isHint || Shown("HintPanel"));
+    }
+
+    [Fact]
     public void TheInterstitialCounterShowsOnEveryThirdCall()
     {
         Player.Start();
