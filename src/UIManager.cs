@@ -60,12 +60,13 @@ public class UIManager : MonoBehaviour
                 currentSectionId = value;
                 UpdateSection();
                 // The furthest section only rises while playing at the furthest stage. Json 1
-                // records it in maxSectionId and json 2 in lastMaxSectionId.
+                // records it in maxSectionId against maxStageId, json 2 in lastMaxSectionId
+                // against lastMaxStageId.
                 if (currentSectionId > maxSectionId && currentStageId == maxStageId && currentJsonId == 1)
                 {
                     maxSectionId = currentSectionId;
                 }
-                if (currentSectionId > maxSectionId && currentStageId == maxStageId && currentJsonId == 2)
+                if (currentSectionId > lastMaxSectionId && currentStageId == lastMaxStageId && currentJsonId == 2)
                 {
                     lastMaxSectionId = currentSectionId;
                 }
@@ -81,8 +82,7 @@ public class UIManager : MonoBehaviour
                 value = 1;
             }
             // Beyond the count from GetSectionNum, play moves to the next json and restarts at
-            // stage 1. CurrentJsonId++ may reset maxStageId before this setter compares against
-            // it.
+            // stage 1.
             if (value > GetSectionNum(currentJsonId))
             {
                 if (currentJsonId == 1)
@@ -101,7 +101,7 @@ public class UIManager : MonoBehaviour
                 maxStageId = currentStageId;
                 maxSectionId = 1;
             }
-            if (currentStageId > maxStageId && currentJsonId == maxJsonId && currentJsonId == 2)
+            if (currentStageId > lastMaxStageId && currentJsonId == maxJsonId && currentJsonId == 2)
             {
                 lastMaxStageId = currentStageId;
                 lastMaxSectionId = 1;
@@ -119,12 +119,11 @@ public class UIManager : MonoBehaviour
             }
             currentJsonId = value;
             UpdateJson();
-            // Entering a json past the furthest one resets the furthest stage. For example, going
-            // from 1 to 2 with maxJsonId 1 gives maxJsonId 2 and maxStageId 1.
+            // Entering a json past the furthest one raises maxJsonId. The furthest stage stays:
+            // json 2 keeps its own in lastMaxStageId.
             if (currentJsonId > maxJsonId)
             {
                 maxJsonId = currentJsonId;
-                maxStageId = 1;
             }
         }
     }

@@ -80,7 +80,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void SolvingCountsOnceOpensTheNextSectionStageAndChapterAndSaves()
+    public void SolvingCountsOnceOpensTheNextSectionStageAndChapterAndARestartKeepsBothChapters()
     {
         Player.Start();
         OpenQuestion(1, 1, 1);
@@ -108,6 +108,14 @@ public class JobTests : Play
         Do("click GamePanel/UI/BackBtn");
         Assert.Equal("8/16", Text("ChoiceLevelPanel/RigthtNum/RightNumText"));
         Assert.True(Player.Find(ChapterList + 2).GetComponent<Button>().enabled);
+
+        OpenQuestion(2, 1, 1);
+        for (int i = 0; i < 6; i++) Solve();
+        Player.Start();
+        Do("click StartGamePanel/StartBtn");
+        Assert.Equal(("8/8", "6/8", "14/16"), (Text(ChapterList + "1/NumText"), Text(ChapterList + "2/NumText"), Text("ChoiceLevelPanel/RigthtNum/RightNumText")));
+        Assert.All(UI.jsonDataList[0].stage[1].section, s => Assert.True(s.isPrefect));
+        Assert.Equal(new[] { true, true, true, false }, UI.jsonDataList[1].stage[1].section.Select(s => s.isSectionOpen));
     }
 
     [Fact]

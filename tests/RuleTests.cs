@@ -27,12 +27,13 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void AStagePastTheChapterMovesToTheNextChapterAndResetsItsFurthestStage()
+    public void AStagePastTheChapterMovesToTheNextChapterAndKeepsTheFirstChaptersFurthestStage()
     {
         Player.Start();
+        UI.CurrentStageId = 2;
         UI.CurrentStageId = 3;
         Assert.Equal((2, 1), (UI.CurrentJsonId, UI.CurrentStageId));
-        Assert.Equal((2, 1, 2), (UI.maxJsonId, UI.maxStageId, UI.maxSectionId));
+        Assert.Equal((2, 2, 2), (UI.maxJsonId, UI.maxStageId, UI.maxSectionId));
         Assert.Equal("Garden", UI.currentStage.stageName);
         Assert.Equal("Chapter2", Picture("StageStrart/bg/StageImage"));
     }
