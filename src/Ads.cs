@@ -69,6 +69,12 @@ public class Ads : MonoBehaviour
         options.finishCallback = HandleShowResult;
 
         ShowAdPlacementContent ad = Monetization.GetPlacementContent(placementId) as ShowAdPlacementContent;
+        // A placement that is not ready, or offline, gives no content: that is a failed video.
+        if (ad == null)
+        {
+            HandleShowResult(ShowResult.Failed);
+            return;
+        }
         ad.Show(options);
     }
 

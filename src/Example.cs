@@ -64,8 +64,6 @@ public sealed class Example : MonoBehaviour
     /// </summary>
     public void LoadNativeNannerAd()
     {
-        // mBannerAd is filled by every native load, so after the interstitial load in Start this
-        // guard returns early.
         if (mBannerAd != null)
         {
             Debug.LogError("广告已经加载");
@@ -80,7 +78,7 @@ public sealed class Example : MonoBehaviour
             .SetNativeAdType(AdSlotType.Banner)
             .SetAdCount(1)
             .Build();
-        AdNative.LoadNativeAd(slot, new NativeAdListener(this));
+        AdNative.LoadNativeAd(slot, new NativeAdListener(this, AdSlotType.Banner));
     }
     
     /// <summary>
@@ -102,7 +100,7 @@ public sealed class Example : MonoBehaviour
             .SetNativeAdType(AdSlotType.InteractionAd)
             .SetAdCount(1)
             .Build();
-        AdNative.LoadNativeAd(slot, new NativeAdListener(this));
+        AdNative.LoadNativeAd(slot, new NativeAdListener(this, AdSlotType.InteractionAd));
     }
 
     #region Methods
@@ -369,10 +367,12 @@ public sealed class Example : MonoBehaviour
     private sealed class NativeAdListener : INativeAdListener
     {
         private Example example;
+        private AdSlotType type;
 
-        public NativeAdListener(Example example)
+        public NativeAdListener(Example example, AdSlotType type)
         {
             this.example = example;
+            this.type = type;
         }
 
         public void OnError(int code, string message)
@@ -382,8 +382,8 @@ public sealed class Example : MonoBehaviour
         }
 
         /// <summary>
-        /// Both slots take the first item of the list, whichever kind of load was requested. An
-        /// empty list leaves both slots unchanged.
+        /// The slot of the kind that was loaded takes the first item of the list. An empty list
+        /// leaves it unchanged.
         /// </summary>
         public void OnNativeAdLoad(AndroidJavaObject list, NativeAd ad)
         {
@@ -391,9 +391,9 @@ public sealed class Example : MonoBehaviour
             if (size > 0)
             {
                 //横幅
-                example.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
+                if (type == AdSlotType.Banner) example.mBannerAd = list.Call<AndroidJavaObject>("get", 0);
                 //插屏
-                example.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
+                else example.mIntersititialAd = list.Call<AndroidJavaObject>("get", 0);
             }
             Debug.Log("OnNativeAdLoad");
             example.information.text = "OnNativeAdLoad";

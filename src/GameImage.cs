@@ -254,12 +254,17 @@ public class GameImage : MonoBehaviour, IPointerClickHandler
             }
         }
         oneTouch = Input.GetTouch(0);
-        // Only touch 0 ending resets the drag and pinch baselines for the next gesture.
+        // Touch 0 ending resets the drag and pinch baselines for the next gesture; touch 1 ending
+        // resets the pinch baseline, so a new second finger starts a new pinch.
         if (oneTouch.phase == TouchPhase.Ended)
         {
             tempLastPosition = Vector3.zero;
             DoubleTouchLastDis = 0;
             isDrag = false;
+        }
+        if (Input.touchCount == 2 && Input.GetTouch(1).phase == TouchPhase.Ended)
+        {
+            DoubleTouchLastDis = 0;
         }
     }
 

@@ -94,6 +94,7 @@ public class LocalizationManager
         // Lines are split on '\n' only, so a file with CRLF endings leaves '\r' at the end of each
         // value.
         string[] lines = request.downloadHandler.text.Split('\n');
+        request.Dispose();
   
         foreach (string line in lines)
         {

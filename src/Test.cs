@@ -26,8 +26,11 @@ public class Test : MonoBehaviour
     }
     public void StageConfig ()
     {
-        // Appends on every call, so repeated Init adds copies, and it adds null if no config has
-        // been parsed yet.
-        stageConfig.stageConfig.Add(GameDataManager.Instance.stageConfig);
+        // Adds the parsed config once, as the first entry that UIManager reads; repeated calls add
+        // no copies, and nothing is added before a config is parsed.
+        if (stageConfig.stageConfig.Count == 0 && GameDataManager.Instance.stageConfig != null)
+        {
+            stageConfig.stageConfig.Add(GameDataManager.Instance.stageConfig);
+        }
     }
 }

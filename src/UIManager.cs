@@ -165,7 +165,7 @@ public class UIManager : MonoBehaviour
     private void Start()
     {
         btnAudio = GameObject.Find("PlayButtonAudio").GetComponent<AudioSource>();
-        audioSource = new AudioSource();
+        audioSource = gameObject.AddComponent<AudioSource>();
         // The position setters look panels up by name, so the panels must already be registered
         // through AddPanel. OpenLevel relies on the maxima this call loads.
         UpdatePersonData();
@@ -181,10 +181,13 @@ public class UIManager : MonoBehaviour
     }
     void Update()
     {
+        // A key that clears the save while testing in the editor; a player's build has none.
+#if UNITY_EDITOR
         if (Input.GetKeyDown(KeyCode.D))
         {
             PlayerPrefs.DeleteAll();
         }
+#endif
     }
     void UpdatePersonData()
     {

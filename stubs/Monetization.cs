@@ -1,6 +1,6 @@
-// Stand-in for Unity Ads (UnityEngine.Monetization): no ad network and no video here. Showing an ad
-// reports on the next frame how the viewer ended it: Finished, unless the start or a test set another
-// result for the next one.
+// Stand-in for Unity Ads (UnityEngine.Monetization): no ad network and no video here. Offline no
+// placement is ready. Showing an ad reports on the next frame how the viewer ended it: Finished, unless
+// the start or a test set another result for the next one.
 namespace UnityEngine.Monetization
 {
     public enum ShowResult { Failed, Skipped, Finished }
@@ -35,6 +35,8 @@ namespace UnityEngine.Monetization
         public static ShowResult nextResult = ShowResult.Finished;
         public static bool isSupported => true;
         public static void Initialize(string gameId, bool testMode) { }
-        public static PlacementContent GetPlacementContent(string placementId) => new ShowAdPlacementContent { placementId = placementId };
+        /// <summary>Offline no placement is ready, and there is no content.</summary>
+        public static PlacementContent GetPlacementContent(string placementId) =>
+            Application.internetReachability == NetworkReachability.NotReachable ? null : new ShowAdPlacementContent { placementId = placementId };
     }
 }

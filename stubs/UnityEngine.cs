@@ -193,7 +193,13 @@ namespace UnityEngine
     public sealed class Sprite : Object { }
     public sealed class AudioSource : Behaviour
     {
-        public float volume = 1;
+        float level = 1;
+        /// <summary>As in Unity, a source made with new sits on no GameObject and has no volume to read or set.</summary>
+        public float volume
+        {
+            get => gameObject == null ? throw new NullReferenceException("an AudioSource made with new") : level;
+            set => level = gameObject == null ? throw new NullReferenceException("an AudioSource made with new") : value;
+        }
     }
     public sealed class Camera : Behaviour
     {

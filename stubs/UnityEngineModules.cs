@@ -84,9 +84,10 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    /// <summary>Reads a local file; the request is done at once.</summary>
-    public class UnityWebRequest
+    /// <summary>Reads a local file; the request is done at once and holds nothing to release.</summary>
+    public class UnityWebRequest : IDisposable
     {
+        public void Dispose() { }
         public DownloadHandler downloadHandler { get; } = new DownloadHandler();
         string uri;
         public static UnityWebRequest Get(string uri) => new UnityWebRequest { uri = uri };

@@ -146,7 +146,11 @@ public class JobTests : Play
         Do("wait 2");
         Assert.False(Shown("TextPanel"));
 
-        Do("click GamePanel/UI/HintBtn", "click IsHintPanel/bg/IsHintBG/SeeBtn");
+        Do("net off", "click GamePanel/UI/HintBtn", "click IsHintPanel/bg/IsHintBG/SeeBtn");
+        Assert.True(Shown("TextPanel/Text"));
+        Assert.False(Shown("HintPanel"));
+
+        Do("net on", "click GamePanel/UI/HintBtn", "click IsHintPanel/bg/IsHintBG/SeeBtn");
         Assert.Equal("Look down low.", Text("HintPanel/bg/HintBg/ShowTextBG/HintText"));
         Assert.True(UI.currentSection.isHint);
         Do("click HintPanel/bg/HintBg/ShowTextBG/CloseBtn", "click GamePanel/UI/HintBtn");
@@ -174,7 +178,7 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void EveryThirdWrongAnswerShowsAnInterstitialUnlessBought()
+    public void ABannerKeepsItsOwnSlotAndEveryThirdWrongAnswerShowsAnInterstitialUnlessBought()
     {
         void ThreeWrongAnswers()
         {
@@ -185,9 +189,11 @@ public class JobTests : Play
             }
         }
         Player.Start();
+        Do("click StartGamePanel/AdTestBtn", "click AdTestPanel/LoadBannerBtn", "click AdTestPanel/ShowBannerBtn", "click AdTestPanel/CloseBtn");
+        Assert.Equal(1, Count(".showNativeBannerAd(com.unity3d.player.UnityPlayer.currentActivity, BannerAd("));
         OpenQuestion(1, 1, 1);
         ThreeWrongAnswers();
-        Assert.Equal(1, Count(".showNativeIntersititialAd("));
+        Assert.Equal(1, Count(".showNativeIntersititialAd(com.unity3d.player.UnityPlayer.currentActivity, InteractionAdAd("));
 
         PlayerPrefs.SetInt(PersonData.isBuy, 1);
         Player.Start();
@@ -302,12 +308,12 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void TheDKeyClearsTheSave()
+    public void TheDKeyLeavesThePlayersSave()
     {
         Player.Start();
         OpenQuestion(1, 1, 1);
         Solve();
         Do("key D");
-        Assert.Equal(0, PlayerPrefs.GetInt(PersonData.CurrentSectionId));
+        Assert.Equal(2, PlayerPrefs.GetInt(PersonData.CurrentSectionId));
     }
 }
